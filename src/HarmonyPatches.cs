@@ -1,4 +1,4 @@
-using Harmony;
+using HarmonyLib;
 using RimWorld;
 using System;
 using System.Reflection;
@@ -18,7 +18,7 @@ namespace PawnRandomizerAuto
 
         static HarmonyPatches()
         {
-            var harmony = HarmonyInstance.Create("PawnRandomizerExtended");
+            var harmony = new Harmony("PawnRandomizerExtended");
             harmony.PatchAll(Assembly.GetExecutingAssembly());
 
             pawnGenFilter = new PawnGenFilter();
