@@ -70,7 +70,7 @@ namespace PawnRandomizerAuto
         [HarmonyPatch(typeof(CharacterCardUtility))]
         [HarmonyPatch("DrawCharacterCard")]
         [HarmonyPatch(new Type[] { typeof(Rect), typeof(Pawn), typeof(Action), typeof(Rect) })]
-        class DrawCharacterCard
+        class DrawCharacterCardPatch
         {
             // Adds a button opening the rules dialog to every character card drawn.
             static void Postfix(Rect rect, Pawn pawn, Action randomizeCallback, Rect creationRect)
